@@ -13,7 +13,7 @@ namespace DelReadmeFiles
 
 		string[] licenseFilesToDelete = new string[] { "license", "license.txt", "license.doc",
 			"license.rtf", "license.pdf", "license.htm", "license.html", "licensenotice",
-			"licensenotice.txt", "licensnoticee.doc", "licensenotice.rtf", "licensenotice.htm",
+			"licensenotice.txt", "licensenotice.doc", "licensenotice.rtf", "licensenotice.htm",
 			"licensenotice.html", "lic","lic.txt","lic.doc","lic.rtf","lic.htm","lic.html","lic.pdf",
 			"eula", "eula.txt", "eula.doc", "eula.rtf", "eula.htm", "eula.html", "eula.pdf",
 			"licenseCHS.txt","licenseCHT.txt","licenseCSY.txt","licenseDAN.txt","licenseDEU.txt","licenseENU.txt",
@@ -22,12 +22,12 @@ namespace DelReadmeFiles
 			"ar_license.txt","bg_license.txt","cs_license.txt","da_license.txt","el_license.txt","et_license.txt",
 			"fi_license.txt","fr_license.txt","he_license.txt","hr_license.txt","hu_license.txt","ja_license.txt",
 			"ko_license.txt","lt_license.txt","lv_license.txt","nb_license.txt","nl_license.txt","pl_license.txt",
-			"pt_license.txt","pt_license.txt","ro_license.txt","ru_license.txt","sk_license.txt","sl_license.txt",
+			"pt_license.txt","ro_license.txt","ru_license.txt","sk_license.txt","sl_license.txt",
 			"sv_license.txt","th_license.txt","tr_license.txt","uk_license.txt","zh_license.txt",
 			"ar_license.rtf","bg_license.rtf","cs_license.rtf","da_license.rtf","el_license.rtf","et_license.rtf",
 			"fi_license.rtf","fr_license.rtf","he_license.rtf","hr_license.rtf","hu_license.rtf","ja_license.rtf",
 			"ko_license.rtf","lt_license.rtf","lv_license.rtf","nb_license.rtf","nl_license.rtf","pl_license.rtf",
-			"pt_license.rtf","pt_license.rtf","ro_license.rtf","ru_license.rtf","sk_license.rtf","sl_license.rtf",
+			"pt_license.rtf","ro_license.rtf","ru_license.rtf","sk_license.rtf","sl_license.rtf",
 			"sv_license.rtf","th_license.rtf","tr_license.rtf","uk_license.rtf","zh_license.rtf"
 		};
 
@@ -484,8 +484,7 @@ namespace DelReadmeFiles
 				if(cblFiles.GetItemChecked(x))
 				{
 					Text = "DelReadmeFiles - Deleteing #/" + cblFiles.CheckedItems.Count + " files.";
-					// The # is replaced by the list index x, not by a count of items processed.
-					Text = Text.Replace("#", x.ToString());
+					Text = Text.Replace("#", (cblFiles.CheckedIndices.IndexOf(x) + 1).ToString());
 
 					try
 					{
