@@ -54,7 +54,7 @@ namespace DelReadmeFiles.Tests
 		string[] Search()
 		{
 			Click("btnSearch_Click");
-			return Field<CheckedListBox>("cblFiles").Items.Cast<string>().OrderBy(s => s, StringComparer.Ordinal).ToArray();
+			return Sorted(Field<CheckedListBox>("cblFiles").Items.Cast<string>().ToArray());
 		}
 
 		static string[] Sorted(params string[] paths)
