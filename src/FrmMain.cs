@@ -478,6 +478,7 @@ namespace DelReadmeFiles
 			Cursor = Cursors.WaitCursor;
 
 			string tmpStr = "";
+			int failed = 0;
 
 			for(int x = 0; x < cblFiles.Items.Count; x++)
 			{
@@ -491,19 +492,20 @@ namespace DelReadmeFiles
 						tmpStr = cblFiles.Items[x].ToString();
 
 						// A folder recycled earlier in this loop takes its listed children with
-						// it. Those paths then fail Directory.Exists and are passed to the shell
-						// as files.
+						// it, so those paths are gone and are passed over.
 						if(Directory.Exists(tmpStr)){
 							DeleteDirectory(tmpStr);
-						} else {
+						} else if(File.Exists(tmpStr)) {
 							Recycle.DeleteFileOperation(tmpStr);
 						}
 					}
-					catch(Exception ex) { ex.ToString(); }
+					catch(Exception ex) { ex.ToString(); failed++; }
 				}
 			}
 
-			if(cblFiles.Items.Count > 0){
+			if(failed > 0){
+				MessageBox.Show(failed + " Files/Folders could not be deleted to trash.", "DelReadmeFiles Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			} else if(cblFiles.CheckedItems.Count > 0){
 				MessageBox.Show("Files/Folders deleted to trash.", "DelReadmeFiles");
 			}
 
@@ -529,7 +531,7 @@ namespace DelReadmeFiles
 			[DllImport("shell32.dll", CharSet = CharSet.Auto)]
 			static extern int SHFileOperation(ref SHFILEOPSTRUCT FileOp);
 
-			[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto, Pack = 1)]
+			[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
 			public struct SHFILEOPSTRUCT
 			{
 				public IntPtr hwnd;
@@ -557,10 +559,12 @@ namespace DelReadmeFiles
 				// the shell keeps reading past the string.
 				fileop.pFrom = filePath + '\0' + '\0';
 				// FOF_ALLOWUNDO sends the item to the recycle bin instead of removing it for good.
-				// FOF_NOCONFIRMATION suppresses the shell's own prompt. The return code is not
-				// checked, so a failed delete goes unreported.
+				// FOF_NOCONFIRMATION suppresses the shell's own prompt. A non-zero return code
+				// means the delete failed.
 				fileop.fFlags = FOF_ALLOWUNDO | FOF_NOCONFIRMATION;
-				SHFileOperation(ref fileop);
+				if(SHFileOperation(ref fileop) != 0){
+					throw new IOException("Could not delete " + filePath + " to trash.");
+				}
 			}
 		}
 

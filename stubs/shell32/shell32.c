@@ -14,8 +14,7 @@
 #define FO_DELETE 3
 #define FOF_ALLOWUNDO 0x40
 
-/* Laid out as FrmMain.Recycle.SHFILEOPSTRUCT declares it (Pack = 1). */
-#pragma pack(push, 1)
+/* Laid out as the Windows headers lay it out for a 64-bit process, with natural alignment. */
 typedef struct {
 	void *hwnd;
 	unsigned int wFunc;
@@ -26,7 +25,6 @@ typedef struct {
 	void *hNameMappings;
 	const char *lpszProgressTitle;
 } SHFILEOPSTRUCT;
-#pragma pack(pop)
 
 /* Writes to top the highest folder above path that is still on the same device. */
 static int mount_point(const char *path, char *top)
