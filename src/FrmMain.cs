@@ -240,16 +240,16 @@ namespace DelReadmeFiles
 			alResults = new ArrayList();
 		}
 
-		private void scanForProgramsLinksBegin()
+		private void scanForReadmeFilesBegin()
 		{
 			// SelectedValue is a root string from GetLogicalDrives, such as "C:\". It is null
 			// until the drive list has been bound in FrmMain_Shown.
 			DirectoryInfo diTop = new DirectoryInfo(cbxDrives.SelectedValue.ToString());
 
-			FrmMain.scanForProgramsLinksRecursively(diTop, ref dirsToDelete, ref filesToDelete, ref licenseFilesToDelete, ref alResults, miIncludeLicenseFiles.Checked);
+			FrmMain.scanForReadmeFilesRecursively(diTop, ref dirsToDelete, ref filesToDelete, ref licenseFilesToDelete, ref alResults, miIncludeLicenseFiles.Checked);
 		}
 
-		private static void scanForProgramsLinksRecursively(DirectoryInfo di,
+		private static void scanForReadmeFilesRecursively(DirectoryInfo di,
 			ref string[] dirsToDelete,
 			ref string[] filesToDelete,
 			ref string[] licenseFilesToDelete,
@@ -356,7 +356,7 @@ namespace DelReadmeFiles
 								}
 							}
 
-							FrmMain.scanForProgramsLinksRecursively(tmpdi, ref dirsToDelete, ref filesToDelete, ref licenseFilesToDelete, ref alResults, includeLicenseFiles);
+							FrmMain.scanForReadmeFilesRecursively(tmpdi, ref dirsToDelete, ref filesToDelete, ref licenseFilesToDelete, ref alResults, includeLicenseFiles);
 							tmpdi = null;
 						}
 					}
@@ -442,7 +442,7 @@ namespace DelReadmeFiles
 			alResults.Clear();
 			cblFiles.Items.Clear();
 
-			scanForProgramsLinksBegin();
+			scanForReadmeFilesBegin();
 
 			Text = "DelReadmeFiles - Listing...";
 
