@@ -499,7 +499,7 @@ namespace DelReadmeFiles
 							Recycle.DeleteFileOperation(tmpStr);
 						}
 					}
-					catch(Exception ex) { ex.ToString(); failed++; }
+					catch(Exception) { failed++; }
 				}
 			}
 
