@@ -357,7 +357,6 @@ namespace DelReadmeFiles
 							}
 
 							FrmMain.scanForReadmeFilesRecursively(tmpdi, ref dirsToDelete, ref filesToDelete, ref licenseFilesToDelete, ref alResults, includeLicenseFiles);
-							tmpdi = null;
 						}
 					}
 				}
@@ -390,8 +389,6 @@ namespace DelReadmeFiles
 								alResults.Add(str);
 							}
 						}
-
-						fi = null;
 					}
 
 					if(includeLicenseFiles){
@@ -403,8 +400,6 @@ namespace DelReadmeFiles
 									alResults.Add(str);
 								}
 							}
-
-							fi = null;
 						}
 					}
 				}
