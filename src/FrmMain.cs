@@ -580,9 +580,7 @@ namespace DelReadmeFiles
 		/// </summary>
 		void cblFiles_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			int n = cblFiles_selectionhistory.Count;
-
-			if(n == 1)
+			if(cblFiles_selectionhistory.Count == 1)
 			{
 				if(Control.ModifierKeys == Keys.Shift)
 				{
